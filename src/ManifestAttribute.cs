@@ -1,0 +1,7 @@
+public enum ManifestAttribute
+{
+    NonError,
+    Error,
+    Audit,
+    Type
+}
