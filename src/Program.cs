@@ -9,5 +9,7 @@ internal static class Program
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);
         Application.Run(new MainForm());
+        // Mono's RabbitMQ provider keeps its pooled broker connections, and their threads, open.
+        Environment.Exit(0);
     }
 }
