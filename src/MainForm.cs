@@ -19,8 +19,8 @@ public sealed class MainForm : Form
 
     private static string GetSettingsPath()
     {
-        var folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create);
-        return Path.Combine(folder, "NServiceBus.Tools.Management.Errors.ReturnToSourceQueue.txt");
+        var folder = Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+        return Path.Combine(folder.FullName, "NServiceBus.Tools.Management.Errors.ReturnToSourceQueue.txt");
     }
 
     void MainFormLoad(object sender, EventArgs e)
