@@ -140,7 +140,6 @@ public sealed class ManifestValue
             {
                 transaction.Begin();
                 var received = OpenQueue().ReceiveById(message.GetId(), transaction);
-                received.BodyStream.Position = 0;
                 destination.OpenQueue().Send(received, transaction);
                 transaction.Commit();
             }

@@ -55,8 +55,9 @@ public class EndpointTests : IDisposable
     [Fact]
     public void CountsFollowTheQueuesAtTheHubsTicks()
     {
-        _browser.AddMessage(Queues.Endpoint("Shop", _input, _error, null));
+        _browser.AddMessage(Queues.Endpoint("Shop", _input, "error@nosuchhost", null));
         var input = Tree().Nodes[0].Nodes[0];
+        Assert.Equal("error@nosuchhost (0)", Tree().Nodes[0].Nodes[1].Text);
         Queues.Put(_input, "", Queues.Body("PlaceOrder"));
         Queues.Call(_browser, "HandleErrorQueueReceived");
         Assert.Equal(_input + "@localhost (1)", input.Text);
@@ -115,7 +116,7 @@ public class EndpointTests : IDisposable
         items["Expand all"].PerformClick();
         Assert.True(Tree().Nodes.Cast<TreeNode>().All(n => n.IsExpanded));
         items["Collapse all"].PerformClick();
-        Assert.False(Tree().Nodes.Cast<TreeNode>().Any(n => n.IsExpanded));
+        Assert.DoesNotContain(Tree().Nodes.Cast<TreeNode>(), n => n.IsExpanded);
         Tree().SelectedNode = Tree().Nodes[0];
         items["Delete"].PerformClick();
         Assert.Equal(new[] { "Billing" }, Texts(Tree().Nodes));

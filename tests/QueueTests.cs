@@ -99,15 +99,16 @@ public class QueueTests : IDisposable
     {
         Queues.Put(_error, Queues.Failed(_input), Queues.Body("PlaceOrder"));
         Queues.Put(_error, Queues.Failed(_input), Queues.Body("TimeoutMessage"));
+        Queues.Put(_error, "no source", Queues.Body("CancelOrder"));
         ShowErrorQueue();
-        Assert.Equal(1, Grid().Rows.Count);
+        Assert.Equal(2, Grid().Rows.Count);
         Click("MoveToSourceQueueButton");
         Assert.Equal(new[] { Queues.Failed(_input) + "|" + Queues.Body("PlaceOrder") }, Queues.Read(_input));
 
         Queues.Field<CheckBox>(_panel, "ShowTimeoutMessages").Checked = true;
-        Assert.Equal("TimeoutMessage", Row(0)[0]);
+        Assert.Equal(new[] { "TimeoutMessage", "CancelOrder" }, Grid().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value).ToArray());
         Click("MoveToSourceQueueButton");
-        Assert.Empty(Queues.Read(_error));
+        Assert.Equal(new[] { "no source|" + Queues.Body("CancelOrder") }, Queues.Read(_error));
         Assert.Equal(2, Queues.Read(_input).Count);
     }
 

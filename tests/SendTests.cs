@@ -18,7 +18,11 @@ namespace Shop.Messages
         public string City { get; set; }
     }
 
-    public class CancelOrder : IMessage
+    public abstract class ShopMessage : IMessage
+    {
+    }
+
+    public class CancelOrder : ShopMessage
     {
         public decimal Refund { get; set; }
     }
