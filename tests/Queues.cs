@@ -92,7 +92,7 @@ internal static class Queues
         owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, arguments);
     }
 
-    // Does answer to the next window titled title, once it is open.
+    // Hands the next window titled title to answer, once it is open.
     public static void Answer(string title, Action<Form> answer)
     {
         EventHandler handler = null;
