@@ -73,7 +73,7 @@ public sealed partial class MessageQueuePanel : UserControl
 
     private void PeriodicRefresh()
     {
-        if (_Queue == null)
+        if (_Queue == null || BusAccess.TryRunOnUiThread(PeriodicRefresh))
             return;
 
         try
