@@ -18,6 +18,7 @@ public class QueueTests : IDisposable
 
     public void Dispose()
     {
+        Queues.Detach(_panel, "PeriodicRefresh");
         _form.Dispose();
     }
 
@@ -57,7 +58,7 @@ public class QueueTests : IDisposable
 
         Queues.Take(_error);
         Queues.Put(_error, "", Queues.Body("ShipOrder"));
-        Queues.Call(_panel, "PeriodicRefresh");
+        Queues.Tick(_panel, "PeriodicRefresh");
         Assert.Equal(new[] { "CancelOrder", "ShipOrder" }, Grid().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value).ToArray());
     }
 

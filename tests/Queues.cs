@@ -78,8 +78,28 @@ internal static class Queues
         control.Dock = DockStyle.Fill;
         form.Controls.Add(control);
         form.Show();
-        BusAccess.SetSynchronizationContext(SynchronizationContext.Current);
         return form;
+    }
+
+    // A tick of the hub: the handler runs on another thread, as the hub's timer runs it, and this
+    // thread serves as the UI thread meanwhile.
+    public static void Tick(object control, string handler)
+    {
+        var context = new WindowsFormsSynchronizationContext();
+        SynchronizationContext.SetSynchronizationContext(context);
+        BusAccess.SetSynchronizationContext(context);
+        var tick = new Thread(() => Call(control, handler));
+        tick.Start();
+        while (!tick.Join(10))
+        {
+            Application.DoEvents();
+        }
+    }
+
+    // The hub is shared: a test's control leaves it when the test ends.
+    public static void Detach(object control, string handler)
+    {
+        BusAccess.Hub.RemoveHandler((Action)Delegate.CreateDelegate(typeof(Action), control, handler));
     }
 
     public static T Field<T>(object owner, string name)
