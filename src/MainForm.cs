@@ -27,9 +27,10 @@ public sealed class MainForm : Form
     {
         BusAccess.SetSynchronizationContext(SynchronizationContext.Current);
         BusAccess.Bus = new MsmqBus();
-        if (File.Exists(GetSettingsPath()))
+        var settingsPath = GetSettingsPath();
+        if (File.Exists(settingsPath))
         {
-            foreach (var path in File.ReadAllLines(GetSettingsPath()))
+            foreach (var path in File.ReadAllLines(settingsPath))
             {
                 _messageBrowser.AddMessage(path);
             }
