@@ -60,7 +60,10 @@ public sealed partial class MessageBrowser : UserControl
 
     void DeleteMenuClick(object sender, EventArgs e)
     {
-        _messagesTreeView.Nodes.Remove(_messagesTreeView.SelectedNode);
+        if (_messagesTreeView.SelectedNode != null)
+        {
+            _messagesTreeView.Nodes.Remove(_messagesTreeView.SelectedNode);
+        }
     }
 
     void ExpandAll()
@@ -83,7 +86,7 @@ public sealed partial class MessageBrowser : UserControl
 
     void HandleErrorQueueReceived()
     {
-        CollapseAll();
+        BusAccess.TryRunOnUiThread(CollapseAll);
         BusAccess.TryRunOnUiThread(FetchMessageTransferInfo);
     }
 

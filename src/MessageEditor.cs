@@ -110,6 +110,10 @@ public sealed class MessageEditor : UserControl
     private void MessagePropertyGridGotFocus(object sender, EventArgs e)
     {
         var message = (IMessage)_messagePropertyGrid.SelectedObject;
+        if (message == null)
+        {
+            return;
+        }
         InitializeMessageObject(message);
         _messagePropertyGrid.Refresh();
         var cursorPosition = _messageXmlTextBox.SelectionStart;

@@ -19,7 +19,12 @@ public sealed class PropertiesDialog : Form
 
     void SendButtonClick(object sender, EventArgs e)
     {
-        BusAccess.Bus.Send(_messageEditor.GetSelectedTypeInfo().ToString(), _messageEditor.GetMessage());
+        var message = _messageEditor.GetMessage();
+        if (message == null)
+        {
+            return;
+        }
+        BusAccess.Bus.Send(_messageEditor.GetSelectedTypeInfo().ToString(), message);
         DialogResult = DialogResult.OK;
     }
 

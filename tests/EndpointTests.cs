@@ -111,9 +111,10 @@ public class EndpointTests : IDisposable
     [Fact]
     public void TheContextMenuExpandsCollapsesAndDeletes()
     {
+        var items = Tree().ContextMenuStrip.Items.Cast<ToolStripItem>().ToDictionary(i => i.Text);
+        items["Delete"].PerformClick();
         _browser.AddMessage(Queues.Endpoint("Shop", _input, _error, null));
         _browser.AddMessage(Queues.Endpoint("Billing", Queues.NewName(), Queues.NewName(), null));
-        var items = Tree().ContextMenuStrip.Items.Cast<ToolStripItem>().ToDictionary(i => i.Text);
         items["Expand all"].PerformClick();
         Assert.True(Tree().Nodes.Cast<TreeNode>().All(n => n.IsExpanded));
         items["Collapse all"].PerformClick();

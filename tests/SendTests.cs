@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using NServiceBus;
@@ -67,5 +68,21 @@ public class SendTests
         Assert.Equal("PlaceOrder", sent.GetSummary());
         Assert.Equal("Shop.Messages", sent.GetPath());
         Assert.Equal("Oslo", sent.LoadBodyXml().Root.Element("PlaceOrder").Element("ShipTo").Element("City").Value);
+    }
+
+    [Fact]
+    public void WithNoMessageTypeTheGridAndSendDoNothing()
+    {
+        var path = Queues.Endpoint("Handlers", Queues.NewName(), Queues.NewName(), null);
+        File.Copy(typeof(MsmqBus).Assembly.Location, path, true);
+        using (var dialog = new PropertiesDialog())
+        {
+            dialog.SetQueue(new PackageManifest(path).PrimaryValue());
+            dialog.Show();
+            var editor = Queues.Field<MessageEditor>(dialog, "_messageEditor");
+            Queues.Call(editor, "MessagePropertyGridGotFocus", Queues.Field<PropertyGrid>(editor, "_messagePropertyGrid"), EventArgs.Empty);
+            Queues.Field<Button>(dialog, "_sendButton").PerformClick();
+            Assert.Equal(DialogResult.None, dialog.DialogResult);
+        }
     }
 }
