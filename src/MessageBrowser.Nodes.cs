@@ -21,7 +21,7 @@ public sealed partial class MessageBrowser
             Text = GetManifestValue() + " (" + _messageCount + ")";
         }
 
-        public void UpdateTransferredMessageCount()
+        public void UpdateMessageCount()
         {
             _messageCount = CountMessages();
             RefreshState();
@@ -100,11 +100,11 @@ public sealed partial class MessageBrowser
             _isLoaded = true;
         }
 
-        public void UpdateTransferredMessageCount()
+        public void UpdateMessageCount()
         {
             foreach (var node in GetQueueNodes())
             {
-                node.UpdateTransferredMessageCount();
+                node.UpdateMessageCount();
             }
         }
 

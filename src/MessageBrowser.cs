@@ -31,7 +31,7 @@ public sealed partial class MessageBrowser : UserControl
         contextMenu.Items.AddRange(new ToolStripItem[] { _expandAllMenu, _collapseAllMenu, new ToolStripSeparator(), _deleteMenu });
         _messagesTreeView.ContextMenuStrip = contextMenu;
 
-        BusAccess.Hub.AddHandler(HandleErrorQueueReceived);
+        BusAccess.Hub.AddHandler(PeriodicRefresh);
     }
 
     public void AddSelectionHandler(EntryHandler eventHandler)
@@ -84,10 +84,10 @@ public sealed partial class MessageBrowser : UserControl
         _messagesTreeView.CollapseAll();
     }
 
-    void HandleErrorQueueReceived()
+    void PeriodicRefresh()
     {
         BusAccess.TryRunOnUiThread(CollapseAll);
-        BusAccess.TryRunOnUiThread(FetchMessageTransferInfo);
+        BusAccess.TryRunOnUiThread(UpdateMessageCounts);
     }
 
     void CollapseAll()
@@ -99,7 +99,7 @@ public sealed partial class MessageBrowser : UserControl
         }
     }
 
-    void FetchMessageTransferInfo()
+    void UpdateMessageCounts()
     {
         var taskNodes = _messagesTreeView.Nodes.OfType<MessageNode>().ToList();
         if (!taskNodes.Any(tn => tn.HasPendingMessages()))
@@ -111,7 +111,7 @@ public sealed partial class MessageBrowser : UserControl
         {
             foreach (var taskNode in taskNodes)
             {
-                taskNode.UpdateTransferredMessageCount();
+                taskNode.UpdateMessageCount();
             }
         }
         finally
@@ -293,7 +293,7 @@ public sealed partial class MessageBrowser : UserControl
                 Nodes.Add(new MessageTypeNode(GetManifestValue().GetChildValue()) { ImageIndex = 3, SelectedImageIndex = 3 });
             }
             RefreshState();
-            UpdateTransferredMessageCount();
+            UpdateMessageCount();
         }
     }
 

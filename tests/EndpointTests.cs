@@ -18,7 +18,7 @@ public class EndpointTests : IDisposable
 
     public void Dispose()
     {
-        Queues.Detach(_browser, "HandleErrorQueueReceived");
+        Queues.Detach(_browser, "PeriodicRefresh");
         _form.Dispose();
     }
 
@@ -60,10 +60,10 @@ public class EndpointTests : IDisposable
         var input = Tree().Nodes[0].Nodes[0];
         Assert.Equal("error@nosuchhost (0)", Tree().Nodes[0].Nodes[1].Text);
         Queues.Put(_input, "", Queues.Body("PlaceOrder"));
-        Queues.Tick(_browser, "HandleErrorQueueReceived");
+        Queues.Tick(_browser, "PeriodicRefresh");
         Assert.Equal(_input + "@localhost (1)", input.Text);
         Queues.Take(_input);
-        Queues.Tick(_browser, "HandleErrorQueueReceived");
+        Queues.Tick(_browser, "PeriodicRefresh");
         Assert.Equal(_input + "@localhost (0)", input.Text);
     }
 
