@@ -32,7 +32,7 @@ public sealed class MainForm : Form
         {
             foreach (var path in File.ReadAllLines(settingsPath))
             {
-                _messageBrowser.AddMessage(path);
+                _messageBrowser.AddTaskDefinition(path);
             }
         }
         BusAccess.Hub.Start(2000);
@@ -41,7 +41,7 @@ public sealed class MainForm : Form
     void MainFormFormClosing(object sender, FormClosingEventArgs e)
     {
         BusAccess.Hub.Stop();
-        File.WriteAllLines(GetSettingsPath(), _messageBrowser.GetMessages().Select(m => m.FilePath()));
+        File.WriteAllLines(GetSettingsPath(), _messageBrowser.GetTaskDefinitions().Select(m => m.FilePath()));
     }
 
     private void InitializeComponent()

@@ -120,7 +120,7 @@ public sealed partial class MessageBrowser : UserControl
         }
     }
 
-    public void AddMessage(string path)
+    public void AddTaskDefinition(string path)
     {
         try
         {
@@ -179,7 +179,7 @@ public sealed partial class MessageBrowser : UserControl
         }
     }
 
-    public IEnumerable<PackageManifest> GetMessages()
+    public IEnumerable<PackageManifest> GetTaskDefinitions()
     {
         var taskDefinitions = _messagesTreeView.Nodes.OfType<MessageNode>().Select(tn => tn.GetManifest());
         return taskDefinitions;

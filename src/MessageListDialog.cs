@@ -15,12 +15,12 @@ public sealed class MessageListDialog : Form
 
     public void SetTaskDefinitions(IEnumerable<PackageManifest> taskDefinitions)
     {
-        _messageListView.SetMessages(taskDefinitions);
+        _messageListView.SetTaskDefinitions(taskDefinitions);
     }
 
     public IEnumerable<PackageManifest> GetTaskDefinitions()
     {
-        return _messageListView.GetMessages().ToList();
+        return _messageListView.GetTaskDefinitions().ToList();
     }
 
     private void InitializeComponent()

@@ -25,13 +25,13 @@ public sealed class MessageListView : UserControl
         row.Tag = task;
     }
 
-    public IEnumerable<PackageManifest> GetMessages()
+    public IEnumerable<PackageManifest> GetTaskDefinitions()
     {
         var taskDefinitions = from DataGridViewRow row in _definitionsGridView.Rows select (PackageManifest)row.Tag;
         return taskDefinitions;
     }
 
-    public void SetMessages(IEnumerable<PackageManifest> taskDefinitions)
+    public void SetTaskDefinitions(IEnumerable<PackageManifest> taskDefinitions)
     {
         _definitionsGridView.Rows.Clear();
         foreach (var taskDefinition in taskDefinitions)
@@ -43,7 +43,7 @@ public sealed class MessageListView : UserControl
     void AddDefinitionButtonClick(object sender, EventArgs e)
     {
         var wizard = new MainForm2();
-        wizard.SetTaskDefinitions(GetMessages().ToList());
+        wizard.SetTaskDefinitions(GetTaskDefinitions().ToList());
         var result = wizard.ShowDialog();
         if (result != DialogResult.OK)
         {
@@ -51,7 +51,7 @@ public sealed class MessageListView : UserControl
         }
         foreach (var taskDefinition in wizard.GetTaskDefinitions())
         {
-            if (GetMessages().Contains(taskDefinition))
+            if (GetTaskDefinitions().Contains(taskDefinition))
             {
                 continue;
             }

@@ -39,8 +39,8 @@ public class EndpointTests : IDisposable
         Queues.Put(_input, "", Queues.Body("PlaceOrder"));
         Queues.Put(_error, Queues.Failed(_input), Queues.Body("PlaceOrder"));
         Queues.Put(_error, Queues.Failed(_input), Queues.Body("TimeoutMessage"));
-        _browser.AddMessage(Queues.Endpoint("Shop", _input, _error, audit));
-        _browser.AddMessage("/nowhere/Missing.dll");
+        _browser.AddTaskDefinition(Queues.Endpoint("Shop", _input, _error, audit));
+        _browser.AddTaskDefinition("/nowhere/Missing.dll");
         var endpoint = Tree().Nodes.Cast<TreeNode>().Single();
         Assert.Equal("Shop", endpoint.Text);
         Assert.Equal(new[] { _input + "@localhost (1)", _error + "@localhost (2)" }, Texts(endpoint.Nodes));
@@ -56,7 +56,7 @@ public class EndpointTests : IDisposable
     [Fact]
     public void CountsFollowTheQueuesAtTheHubsTicks()
     {
-        _browser.AddMessage(Queues.Endpoint("Shop", _input, "error@nosuchhost", null));
+        _browser.AddTaskDefinition(Queues.Endpoint("Shop", _input, "error@nosuchhost", null));
         var input = Tree().Nodes[0].Nodes[0];
         Assert.Equal("error@nosuchhost (0)", Tree().Nodes[0].Nodes[1].Text);
         Queues.Put(_input, "", Queues.Body("PlaceOrder"));
@@ -72,7 +72,7 @@ public class EndpointTests : IDisposable
     {
         var shop = Queues.Endpoint("Shop", _input, _error, null);
         var billing = Queues.Endpoint("Billing", Queues.NewName(), Queues.NewName(), null);
-        _browser.AddMessage(shop);
+        _browser.AddTaskDefinition(shop);
         var add = Queues.Field<Button>(_browser, "_addTaskDefinitionButton");
 
         Queues.Answer("Task definitions", dialog =>
@@ -113,8 +113,8 @@ public class EndpointTests : IDisposable
     {
         var items = Tree().ContextMenuStrip.Items.Cast<ToolStripItem>().ToDictionary(i => i.Text);
         items["Delete"].PerformClick();
-        _browser.AddMessage(Queues.Endpoint("Shop", _input, _error, null));
-        _browser.AddMessage(Queues.Endpoint("Billing", Queues.NewName(), Queues.NewName(), null));
+        _browser.AddTaskDefinition(Queues.Endpoint("Shop", _input, _error, null));
+        _browser.AddTaskDefinition(Queues.Endpoint("Billing", Queues.NewName(), Queues.NewName(), null));
         items["Expand all"].PerformClick();
         Assert.True(Tree().Nodes.Cast<TreeNode>().All(n => n.IsExpanded));
         items["Collapse all"].PerformClick();

@@ -16,14 +16,14 @@ public class StartTests
         using (var first = new MainForm())
         {
             first.Show();
-            Queues.Field<MessageBrowser>(first, "_messageBrowser").AddMessage(path);
+            Queues.Field<MessageBrowser>(first, "_messageBrowser").AddTaskDefinition(path);
             first.Close();
         }
         using (var next = new MainForm())
         {
             next.Show();
             var browser = Queues.Field<MessageBrowser>(next, "_messageBrowser");
-            Assert.Equal(new[] { path }, browser.GetMessages().Select(m => m.FilePath()));
+            Assert.Equal(new[] { path }, browser.GetTaskDefinitions().Select(m => m.FilePath()));
             var tree = Queues.Field<TreeView>(browser, "_messagesTreeView");
             tree.SelectedNode = tree.Nodes[0].Nodes[1];
             var panel = Queues.Field<MessageQueuePanel>(next, "_messageQueuePanel");
