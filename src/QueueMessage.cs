@@ -8,7 +8,7 @@ using System.Xml.Linq;
 public sealed class QueueMessage
 {
     private readonly Message _message;
-    private ManifestValue _queues;
+    private ManifestValue _queue;
 
     public QueueMessage(Message message, ManifestValue queue)
     {
@@ -18,23 +18,21 @@ public sealed class QueueMessage
 
     public string GetLabel()
     {
-        var label = _message.Label;
-        return label;
+        return _message.Label;
     }
 
     public string GetId()
     {
-        var id = _message.Id;
-        return id;
+        return _message.Id;
     }
     public ManifestValue GetQueue()
     {
-        return _queues;
+        return _queue;
     }
 
     private void SetQueue(ManifestValue queue)
     {
-        _queues = queue;
+        _queue = queue;
     }
     public ManifestValue ParseQueue()
     {
@@ -42,7 +40,7 @@ public sealed class QueueMessage
             return null;
         try
         {
-            var xDocument = System.Xml.Linq.XDocument.Parse(String.Format("<Message>{0}</Message>", GetLabel()));
+            var xDocument = XDocument.Parse(String.Format("<Message>{0}</Message>", GetLabel()));
             return ManifestValue.Parse(xDocument.Root.Element("NServiceBus.ExceptionInfo.ExceptionType").Value, null, ManifestAttribute.NonError);
         }
         catch
@@ -54,10 +52,10 @@ public sealed class QueueMessage
 
     public string ReadBodyText()
     {
-        var sr = new System.IO.StreamReader(_message.BodyStream, System.Text.Encoding.UTF8);
+        var sr = new System.IO.StreamReader(_message.BodyStream, Encoding.UTF8);
         try
         {
-            return System.Xml.Linq.XDocument.Load(XmlReader.Create(sr, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null, IgnoreWhitespace = true })).ToString();
+            return XDocument.Load(XmlReader.Create(sr, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null, IgnoreWhitespace = true })).ToString();
         }
         finally
         {
@@ -67,10 +65,10 @@ public sealed class QueueMessage
 
     public XDocument LoadBodyXml()
     {
-        var sr = new System.IO.StreamReader(_message.BodyStream, System.Text.Encoding.UTF8);
+        var sr = new System.IO.StreamReader(_message.BodyStream, Encoding.UTF8);
         try
         {
-            return System.Xml.Linq.XDocument.Load(XmlReader.Create(sr, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null, IgnoreWhitespace = true }));
+            return XDocument.Load(XmlReader.Create(sr, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null, IgnoreWhitespace = true }));
         }
         finally
         {
@@ -82,8 +80,7 @@ public sealed class QueueMessage
     {
         try
         {
-            var result = LoadBodyXml();
-            return new Uri(result.Root.Attribute("TimeSent").Value).GetComponents(UriComponents.Path, UriFormat.Unescaped);
+            return new Uri(LoadBodyXml().Root.Attribute("TimeSent").Value).GetComponents(UriComponents.Path, UriFormat.Unescaped);
          }
         catch (Exception)
         {
@@ -95,8 +92,7 @@ public sealed class QueueMessage
     {
         try
         {
-            var result = LoadBodyXml();
-            return string.Join(ResourceStrings.Lookup(-202449048), result.Root.Elements().Select(e => e.Name.LocalName).ToArray());
+            return string.Join(ResourceStrings.Lookup(-202449048), LoadBodyXml().Root.Elements().Select(e => e.Name.LocalName).ToArray());
         }
         catch (Exception)
         {
@@ -114,8 +110,7 @@ public sealed class QueueMessage
     
     public override int GetHashCode()
     {
-        var hc = GetId().GetHashCode();
-        return hc;
+        return GetId().GetHashCode();
     }
     public void RemoveFromQueue()
     {
