@@ -181,8 +181,7 @@ public sealed partial class MessageBrowser : UserControl
 
     public IEnumerable<PackageManifest> GetTaskDefinitions()
     {
-        var taskDefinitions = _messagesTreeView.Nodes.OfType<MessageNode>().Select(tn => tn.GetManifest());
-        return taskDefinitions;
+        return _messagesTreeView.Nodes.OfType<MessageNode>().Select(tn => tn.GetManifest());
     }
 
     void MessagesTreeViewMouseDown(object sender, MouseEventArgs e)

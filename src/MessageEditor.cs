@@ -103,13 +103,12 @@ public sealed class MessageEditor : UserControl
         _serializer.Serialize(new[] { (IMessage)message }, stream);
         stream.Position = 0;
         var reader = new StreamReader(stream);
-        var formatedResult = XDocument.Parse(reader.ReadToEnd()).ToString();
-        return formatedResult;
+        return XDocument.Parse(reader.ReadToEnd()).ToString();
     }
     
     private void MessagePropertyGridGotFocus(object sender, EventArgs e)
     {
-        var message = (IMessage)_messagePropertyGrid.SelectedObject;
+        var message = _messagePropertyGrid.SelectedObject;
         if (message == null)
         {
             return;
@@ -137,7 +136,7 @@ public sealed class MessageEditor : UserControl
         {
             var valueStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(value));
             var messages = _serializer.Deserialize(valueStream);
-            return (NServiceBus.IMessage) messages[0];
+            return messages[0];
         }
         catch
         {
@@ -147,8 +146,7 @@ public sealed class MessageEditor : UserControl
 
     public IMessage GetMessage()
     {
-        var message = DeserializeMessage(_messageXmlTextBox.Text);
-        return message;
+        return DeserializeMessage(_messageXmlTextBox.Text);
     }
 
     #region Component Designer generated code

@@ -21,14 +21,12 @@ public sealed class MessageListView : UserControl
     void AddDefinition(PackageManifest task)
     {
         var rowIndex = _definitionsGridView.Rows.Add(new object[] { task.PackageName(), task.FilePath() });
-        var row = _definitionsGridView.Rows[rowIndex];
-        row.Tag = task;
+        _definitionsGridView.Rows[rowIndex].Tag = task;
     }
 
     public IEnumerable<PackageManifest> GetTaskDefinitions()
     {
-        var taskDefinitions = from DataGridViewRow row in _definitionsGridView.Rows select (PackageManifest)row.Tag;
-        return taskDefinitions;
+        return from DataGridViewRow row in _definitionsGridView.Rows select (PackageManifest)row.Tag;
     }
 
     public void SetTaskDefinitions(IEnumerable<PackageManifest> taskDefinitions)
@@ -44,8 +42,7 @@ public sealed class MessageListView : UserControl
     {
         var wizard = new MainForm2();
         wizard.SetTaskDefinitions(GetTaskDefinitions().ToList());
-        var result = wizard.ShowDialog();
-        if (result != DialogResult.OK)
+        if (wizard.ShowDialog() != DialogResult.OK)
         {
             return;
         }

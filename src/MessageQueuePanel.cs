@@ -97,27 +97,24 @@ public sealed partial class MessageQueuePanel : UserControl
 
     private DataGridViewRow GetRowFromEnrichedMessage(QueueMessage enrichedMessage)
     {
-        var row = MessageGridView.Rows.Cast<DataGridViewRow>()
+        return MessageGridView.Rows.Cast<DataGridViewRow>()
             .FirstOrDefault(r => enrichedMessage.Equals(r.Tag));
-        return row;
     }
 
 
     private List<QueueMessage> GetAllEnrichedMessages()
     {
-        var result =
+        return
             MessageGridView.Rows.Cast<DataGridViewRow>()
                 .Select(r => (QueueMessage)r.Tag)
                 .ToList();
-        return result;
     }
     private List<QueueMessage> GetSelectedEnrichedMessages()
     {
-        var result =
+        return
             MessageGridView.SelectedRows.Cast<DataGridViewRow>()
                 .Select(r => (QueueMessage)r.Tag)
                 .ToList();
-        return result;
     }
     private void MessageSelected(object sender, EventArgs e)
     {
