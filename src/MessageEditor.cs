@@ -39,7 +39,7 @@ public sealed class MessageEditor : UserControl
             return;
         }
         var messageTypes = GetSelectedTypeInfo().GetManifest().FindTypes();
-        _messageTypesComboBox.DisplayMember = "TypeName";
+        _messageTypesComboBox.DisplayMember = "FullName";
         _messageTypesComboBox.DataSource = messageTypes;
     }
     
