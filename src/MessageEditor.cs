@@ -12,7 +12,7 @@ public sealed class MessageEditor : UserControl
 {
     private readonly MessageSerializer _serializer;
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    private ManifestValue _selectedTypeInfo;
+    private ManifestValue _queue;
     private IContainer _components = null;
 
     public MessageEditor()
@@ -22,23 +22,23 @@ public sealed class MessageEditor : UserControl
         _messagePropertyGrid.GotFocus +=MessagePropertyGridGotFocus;
     }
 
-    public ManifestValue GetSelectedTypeInfo()
+    public ManifestValue GetQueue()
     {
-        return _selectedTypeInfo;
+        return _queue;
     }
 
-    public void SetSelectedTypeInfo(ManifestValue value)
+    public void SetQueue(ManifestValue value)
     {
-        _selectedTypeInfo = value;
+        _queue = value;
     }
 
     private void MessageEditorControlLoad(object sender, EventArgs e)
     {
-        if (GetSelectedTypeInfo() == null)
+        if (GetQueue() == null)
         {
             return;
         }
-        var messageTypes = GetSelectedTypeInfo().GetManifest().FindTypes();
+        var messageTypes = GetQueue().GetManifest().FindTypes();
         _messageTypesComboBox.DisplayMember = "FullName";
         _messageTypesComboBox.DataSource = messageTypes;
     }

@@ -14,7 +14,7 @@ public sealed class PropertiesDialog : Form
 
     public void SetQueue(ManifestValue queue)
     {
-        _messageEditor.SetSelectedTypeInfo(queue);
+        _messageEditor.SetQueue(queue);
     }
 
     void SendButtonClick(object sender, EventArgs e)
@@ -24,7 +24,7 @@ public sealed class PropertiesDialog : Form
         {
             return;
         }
-        BusAccess.Bus.Send(_messageEditor.GetSelectedTypeInfo().ToString(), message);
+        BusAccess.Bus.Send(_messageEditor.GetQueue().ToString(), message);
         DialogResult = DialogResult.OK;
     }
 
