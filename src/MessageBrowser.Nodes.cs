@@ -11,7 +11,7 @@ public sealed partial class MessageBrowser
             return _manifestValue;
         }
 
-        public void Refresh(ManifestValue value)
+        public void SetManifestValue(ManifestValue value)
         {
             _manifestValue = value;
         }

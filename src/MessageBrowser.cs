@@ -285,7 +285,7 @@ public sealed partial class MessageBrowser : UserControl
 
         public MessageTypeNode(ManifestValue value)
         {
-            Refresh(value);
+            SetManifestValue(value);
             ImageIndex = SelectedImageIndex = GetManifestValue().GetAttribute() == ManifestAttribute.Type ? 2 : 1;
             if (GetManifestValue().HasChildValue())
             {
