@@ -19,12 +19,12 @@ public sealed partial class MessageQueuePanel : UserControl
     {
         _Queue = queue;
         Enabled = _Queue != null && !_Queue.IsInaccessible();
-        var deadLetterQueue = queue != null && queue.GetQueueType() == ManifestAttribute.Error;
-        COL_TimeStamp.Visible = deadLetterQueue;
-        ConfirmRetryButton.Visible = deadLetterQueue;
-        MoveToSourceQueueButton.Visible = deadLetterQueue;
+        var isErrorQueue = queue != null && queue.GetQueueType() == ManifestAttribute.Error;
+        COL_TimeStamp.Visible = isErrorQueue;
+        ConfirmRetryButton.Visible = isErrorQueue;
+        MoveToSourceQueueButton.Visible = isErrorQueue;
         ReturnMessageToSourceButton.Visible = _Queue != null && queue.GetQueueType() == ManifestAttribute.NonError;
-        ShowTimeoutMessages.Visible = deadLetterQueue;
+        ShowTimeoutMessages.Visible = isErrorQueue;
         RefreshView();
     }
 
