@@ -50,10 +50,10 @@ internal sealed class MessageTimer
         while (action != action2);
     }
 
-    public void Start(int value)
+    public void Start(int period)
     {
         timer = new System.Threading.Timer(Notification);
-        timer.Change(0, value);
+        timer.Change(0, period);
     }
 
     public void Stop()
