@@ -86,8 +86,12 @@ public sealed partial class MessageBrowser : UserControl
 
     void PeriodicRefresh()
     {
-        BusAccess.TryRunOnUiThread(CollapseAll);
-        BusAccess.TryRunOnUiThread(UpdateMessageCounts);
+        if (BusAccess.TryRunOnUiThread(PeriodicRefresh))
+        {
+            return;
+        }
+        CollapseAll();
+        UpdateMessageCounts();
     }
 
     void CollapseAll()
